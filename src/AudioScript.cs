@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The game's audio script.
+public class AudioScript : MonoBehaviour
+{
+}
