@@ -37,7 +37,7 @@ public class Example
 		Input.buttonDown = w.Contains("down");
 		Input.buttonUp = w.Contains("up");
 		joystick.SendMessage("Update");
-		string clip = new[] { "idle1", "run", "runF" }.FirstOrDefault(horse.GetComponent<Animation>().IsPlaying) ?? "none";
+		string clip = new[] { "idle1", "run", "runF" }.FirstOrDefault(horse.GetComponent<Animation>().IsPlaying);
 		return $"horse {horse.transform.position} heading {horse.transform.localEulerAngles.y:F2} knob {joystick.transform.position} clip {clip} moving {StaticVariables.isHorseMoving}";
 	}
 

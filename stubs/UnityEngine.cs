@@ -21,9 +21,8 @@ namespace UnityEngine
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-		public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+		public static float Distance(Vector3 a, Vector3 b) => (a + b * -1).magnitude;
 		public static Vector3 ClampMagnitude(Vector3 v, float max) => v.magnitude > max ? v * (max / v.magnitude) : v;
 		public override string ToString() => $"({x:F3}, {y:F3}, {z:F3})";
 	}
@@ -101,7 +100,7 @@ namespace UnityEngine
 	{
 		public Rect pixelInset;
 
-		// a screen point (pixels) inside the texture, set at its transform's position (screen fraction) plus the inset
+		// a point (pixels) in the rectangle at the transform's position (screen fraction) plus the inset
 		public bool HitTest(Vector3 p)
 		{
 			float x = transform.position.x * Screen.width + pixelInset.x, y = transform.position.y * Screen.height + pixelInset.y;
