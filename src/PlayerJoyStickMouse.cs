@@ -25,7 +25,7 @@ public class PlayerJoyStickMouse : MonoBehaviour
 	private string[] AnimationClipsWalk2;	// animation clips walk (back animations)
 	private Vector3 TouchPosition;
 	private CharacterController controller;
-	private int fingerId;
+	private int fingerId = -1;
 	private AudioScript mAudioScript;
 
 	void Start()
@@ -55,15 +55,15 @@ public class PlayerJoyStickMouse : MonoBehaviour
 
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) 
 		{
-			// Cleared every frame; the first touch that hits the texture wins and its fingerId is
-			// kept for release.
+			// Cleared every frame; the first touch that hits the texture, or the held finger, wins and
+			// its fingerId is kept for release.
 			isJoyStickTouched = false;
 				
 			for (int i = 0; i < Input.touchCount; i++) 
 			{
 				if (GetComponent<GUITexture>() != null)  
 				{
-					if (GetComponent<GUITexture>().HitTest(Input.GetTouch(i).position) && !isJoyStickTouched) 
+					if ((GetComponent<GUITexture>().HitTest(Input.GetTouch(i).position) || Input.GetTouch(i).fingerId == fingerId) && !isJoyStickTouched) 
 					{
 						TouchPosition = Input.GetTouch(i).position;
 						
@@ -81,8 +81,10 @@ public class PlayerJoyStickMouse : MonoBehaviour
 
 						joyTrans.position = joystickOrigionalpos;
 
-						// -1 so no later ended touch matches.
+						// -1 so no later touch matches.
 						fingerId = -1;
+
+						StaticVariables.isHorseMoving = false;
 
 						runIdleAnim();
 					}

@@ -64,6 +64,8 @@ public class JoystickTests
 		scene.Step("touch 1 100 80 Moved");
 		Assert.Equal(0.125f, Knob.x, 4);
 		Assert.True(Horse.z > before.z && Playing("run"));
+		scene.Step("touch 1 80 300 Moved");	// off the texture
+		Assert.Equal(0.15f, Knob.y, 4);
 		scene.Step("touch 1 100 80 Ended");
 		Assert.Equal(0.1f, Knob.x, 4);
 		Assert.True(Playing("idle1"));
