@@ -149,9 +149,7 @@ public class PlayerJoyStickMouse : MonoBehaviour
 		joyDelta = new Vector3((-1f *(movePosition.y - joystickOrigionalpos.y)),0,movePosition.x - joystickOrigionalpos.x);
 		distanceSpeed = Vector3.Distance(movePosition, joystickOrigionalpos);
 
-		// This reads the knob position from the previous frame, because the new position is
-		// assigned only after this returns.
-		if(joyTrans.position.y < 0.11)
+		if(movePosition.y < 0.11)
 		{
 			isMovingBackWard = true;
 		}

@@ -33,7 +33,7 @@ public class JoystickTests
 		Assert.Equal(0.13f, Knob.x, 4);
 		Assert.Equal(0.14f, Knob.y, 4);
 		Assert.Equal(0.5f * 1.5f * 0.02f, Vector3.Distance(before, Horse), 4);
-		Assert.Equal(90 + 0.15f + 0.45f, scene.horse.transform.localEulerAngles.y, 3);
+		Assert.Equal(90 + 0.45f + 0.45f, scene.horse.transform.localEulerAngles.y, 3);
 		Assert.True(Playing("run") && StaticVariables.isHorseMoving);
 	}
 
