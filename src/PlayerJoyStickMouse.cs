@@ -41,7 +41,7 @@ public class PlayerJoyStickMouse : MonoBehaviour
 	void Update()
 	{
 		player = GameObject.FindWithTag("Player").transform;
-		controller =player.gameObject.GetComponent<CharacterController>();
+		controller = player.GetComponent<CharacterController>();
 
 		if(!StaticVariables.isSwim)
 		{
@@ -98,12 +98,12 @@ public class PlayerJoyStickMouse : MonoBehaviour
 				isJoyStickTouched = true;
 
 				// Aligns player and camera yaw only once per press; mouse-up resets isonetimeonly.
-				if(isJoyStickTouched && !isonetimeonly && !StaticVariables.NoSideRotate)
+				if(!isonetimeonly && !StaticVariables.NoSideRotate)
 				{
 					isonetimeonly = true;
 					
-					player.transform.localEulerAngles = new Vector3(0, MainCamera.transform.localEulerAngles.y, 0);
-					MainCamera.transform.localEulerAngles = new Vector3(0, player.transform.localEulerAngles.y, 0);
+					player.localEulerAngles = new Vector3(0, MainCamera.localEulerAngles.y, 0);
+					MainCamera.localEulerAngles = new Vector3(0, player.localEulerAngles.y, 0);
 					MainCamera.GetComponent<SmoothFollowOld>().angle_offsetX = 0;
 				}
 			}
