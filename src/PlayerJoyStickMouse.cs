@@ -143,10 +143,10 @@ public class PlayerJoyStickMouse : MonoBehaviour
 		// Offset from the origin is in screen fractions, clamped to maxJoyDelta. With origin (0.1,
 		// 0.1), the mouse at (0.2, 0.1) and maxJoyDelta 0.05, the knob sits at (0.15, 0.1) and
 		// distanceSpeed is 0.05.
-		Vector3 movePosition = (Vector3.ClampMagnitude(new Vector3(x - joystickOrigionalpos.x, y - joystickOrigionalpos.y, 0), maxJoyDelta) + joystickOrigionalpos);
+		Vector3 movePosition = Vector3.ClampMagnitude(new Vector3(x - joystickOrigionalpos.x, y - joystickOrigionalpos.y, 0), maxJoyDelta) + joystickOrigionalpos;
 		// Horizontal drag goes into z, which alone drives turning; vertical drag is negated into
 		// x.
-		joyDelta = new Vector3((-1f *(movePosition.y - joystickOrigionalpos.y)),0,movePosition.x - joystickOrigionalpos.x);
+		joyDelta = new Vector3(-(movePosition.y - joystickOrigionalpos.y), 0, movePosition.x - joystickOrigionalpos.x);
 		distanceSpeed = Vector3.Distance(movePosition, joystickOrigionalpos);
 
 		if(movePosition.y < 0.11)
@@ -235,7 +235,7 @@ public class PlayerJoyStickMouse : MonoBehaviour
 			{
 				print("backward");
 				// Backward speed is a fixed 10 units per second, ignoring playerSpeed and speed.
-				player.Translate(Vector3.forward * Time.deltaTime*10 * -1 );
+				player.Translate(Vector3.forward * Time.deltaTime * -10);
 			}
 			else
 			{
