@@ -200,25 +200,25 @@ public class PlayerJoyStickMouse : MonoBehaviour
 		}
 	}
 
-	public void runWalkAnim(int animIndexX)
+	public void runWalkAnim(int clipIndex)
 	{
 		if(!StaticVariables.isHorseAnimatingJumporRearUp)
 		{
 			print("forward");
-			player.GetComponent<Animation>().Play(AnimationClipsWalk[animIndexX]);
+			player.GetComponent<Animation>().Play(AnimationClipsWalk[clipIndex]);
 		}
 	}
 
-	public void runWalkAnimBack(int animIndexX)
+	public void runWalkAnimBack(int clipIndex)
 	{
 		if(!StaticVariables.isHorseAnimatingJumporRearUp)
 		{
 			print("back");
 			// The stopped clip depends on isSwim, since Update rebuilds AnimationClipsWalk every
 			// frame.
-			player.GetComponent<Animation>().Stop(AnimationClipsWalk[animIndexX]);
+			player.GetComponent<Animation>().Stop(AnimationClipsWalk[clipIndex]);
 
-			player.GetComponent<Animation>().Play(AnimationClipsWalk2[animIndexX]);
+			player.GetComponent<Animation>().Play(AnimationClipsWalk2[clipIndex]);
 
 		}
 	}
